@@ -234,8 +234,8 @@ public class b4p
 			
 			tdRunning = System.Threading.Thread.CurrentThread;
 			
-			// CodeBase is a URI, so the directory name starts with "file:\". The 6-character
-			// prefix is removed to give a plain path for the INI file.
+			// CodeBase is a URI, so the directory name starts with "file:\" (on Mono "file:" and
+			// the absolute path). That prefix is removed to give a plain path for the INI file.
 			b4pdir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
 			cPPC="true";
 			if (b4pdir.StartsWith("file:\\")) {
@@ -243,7 +243,7 @@ public class b4p
 				// cPPC becomes "false" only when that prefix was found and the platform is WinCE.
 				// It picks the About text and whether the tray icon is created.
 				if (Environment.OSVersion.Platform == System.PlatformID.WinCE) cPPC="false";
-			}
+			} else if (b4pdir.StartsWith("file:")) b4pdir = b4pdir.Remove(0, 5);
 			
 			// Order matters: initialize builds every control and the sub table, _globals sets
 			// constants and arrays, and _app_start then uses both.
