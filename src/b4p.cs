@@ -550,11 +550,11 @@ public class b4p
 				// radians) into hours for both half-arcs. For example, a ratio of 0 gives 24 - 12
 				// = 12 h.
 				ww = (24 - 7.6394372684109836 * Math.Acos(ParseNum(wph))).ToString(cul);
-				// Rise is transit minus half the day length. DST is added again here, on top of
-				// its use in cosw, and a fixed 0.15 h (9 min) is added as well. The same offsets
-				// are used for set, so the two stay symmetric about that point.
-				swh = (ParseNum(cosw) - ParseNum(ww)/2 + ParseNum(var_dst) + 0.14999999999999999).ToString(cul);
-				d1 = (ParseNum(cosw) + ParseNum(ww)/2 + ParseNum(var_dst) + 0.14999999999999999).ToString(cul);
+				// Rise is transit minus half the day length, so it carries DST through cosw, and a
+				// fixed 0.15 h (9 min) is added as well. The same offset is used for set, so the
+				// two stay symmetric about that point.
+				swh = (ParseNum(cosw) - ParseNum(ww)/2 + 0.14999999999999999).ToString(cul);
+				d1 = (ParseNum(cosw) + ParseNum(ww)/2 + 0.14999999999999999).ToString(cul);
 				_imgbuttrise.Text = (new DateTime((long)(ParseNum(swh) * 3.6E+10)).ToString(timeFormat, cul)).ToString(cul);
 				_imgbutttransit.Text = (new DateTime((long)(ParseNum(cosw) * 3.6E+10)).ToString(timeFormat, cul)).ToString(cul);
 				_imgbuttset.Text = (new DateTime((long)(ParseNum(d1) * 3.6E+10)).ToString(timeFormat, cul)).ToString(cul);
@@ -581,10 +581,9 @@ public class b4p
 			// The sun lies on the ecliptic, so its ecliptic latitude is passed as "0". Longitude
 			// is converted to radians here because _ecliptic2equator works in radians.
 			_ecliptic2equator((ParseNum(var_l_sun) / ParseNum(var_rad)).ToString(cul), "0");
-			// var_ha keeps the unreduced difference, so its sign can be used for the Asc/Dsc label
-			// in _timer1_tick. The returned value is reduced to 0..360 before being converted to
-			// ticks.
-			var_ha = (ParseNum(var_sl) - ParseNum(var_raz) * ParseNum(var_rad)).ToString(cul);
+			// var_ha keeps the hour angle reduced to 0..360 for the Asc/Dsc label in _timer1_tick.
+			// The returned value is the same angle converted to ticks.
+			var_ha = _ang((ParseNum(var_sl) - ParseNum(var_raz) * ParseNum(var_rad)).ToString(cul));
 			return (double.Parse(_ang((ParseNum(var_sl) - ParseNum(var_raz) * ParseNum(var_rad)).ToString(cul)), cul) / 15 * 3.6E+10).ToString(cul);
 		} catch(Exception ex) {
 			ShowError(ex, "_hourangle");
@@ -966,9 +965,9 @@ public class b4p
 			_drawpointer(var_xc, var_yc, ((new DateTime((long)ParseNum(var_ht)).Second) * 6).ToString(cul), (113 * ParseNum(var_fg)).ToString(cul), (93 * ParseNum(var_fg)).ToString(cul), (93 * ParseNum(var_fg)).ToString(cul), (5 * ParseNum(var_fg)).ToString(cul), (0 * ParseNum(var_fg)).ToString(cul), ("-23040"), ("false"), ("frmMain"));
 			// CompareEqual treats "" and "0" as equal. This test only matches mode "3".
 			if (CompareEqual(var_at, "3")) {
-				// A negative unreduced hour angle means the sun is east of the meridian, which is
-				// shown as Asc; zero or more is shown as Dsc.
-				if (ParseNum(var_ha) < 0) {
+				// An hour angle from 180 up means the sun is east of the meridian, which is shown
+				// as Asc; below 180 it is shown as Dsc.
+				if (ParseNum(var_ha) >= 180) {
 					_imgbuttclock.Text = (((new DateTime((long)ParseNum(var_ht)).ToString(timeFormat, cul)).ToString(cul)) + " Asc");
 				}
 				else {
@@ -1323,9 +1322,10 @@ public class b4p
 			// when the zone shift crosses midnight. The later _ang reduction absorbs that.
 			var_ut = ((((new DateTime((long)((DateTime.Now).Ticks)).Hour) - (ParseNum(var_zt) + ParseNum(var_dst))) + ((new DateTime((long)((DateTime.Now).Ticks)).Minute)/60d) + ((new DateTime((long)((DateTime.Now).Ticks)).Second)/3600d)) * 15).ToString(cul);
 			var_jd = ((DateTime.Now.Ticks) / 8.64E+11 + 1721425.5 - (ParseNum(var_zt) + ParseNum(var_dst)) / 24).ToString(cul);
-			// JD of the preceding 0h UT. Julian days begin at noon, so midnight values end in .5.
-			// For example, 2451545.3 → floor(2451544.8) + 0.5 = 2451544.5.
-			j2 = (Math.Floor((ParseNum(var_jd) - 0.5)) + 0.5).ToString(cul);
+			// JD of 0h UT of the local date, from which var_ut is measured. Julian days begin at
+			// noon, so midnight values end in .5. For example, 2451545.3 → floor(2451544.8) + 0.5
+			// = 2451544.5.
+			j2 = (Math.Floor((ParseNum(var_jd) + (ParseNum(var_zt) + ParseNum(var_dst)) / 24 - 0.5)) + 0.5).ToString(cul);
 			// Julian centuries from the J2000.0 epoch (JD 2451545).
 			z2 = ((ParseNum(j2) - 2451545) / 36525).ToString(cul);
 			// Sidereal angle at 0h UT in degrees, as a cubic in centuries. It is left unreduced
