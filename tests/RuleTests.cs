@@ -49,8 +49,8 @@ public class RuleTests
 	public void Seasons_ComeFromTheSunsAndMarsLongitudes() {
 		using (var d = new Driver(JobTests.Ini())) {
 			double jd = Sky.JulianDay(DateTime.UtcNow);
-			Assert.InRange(Math.Abs(double.Parse(d.Var("var_l_sun"), En) - Sky.SunLongitude(jd)) % 359.9, 0, 0.05);
-			Assert.InRange(Math.Abs(double.Parse(d.Var("var_ls"), En) - Sky.MarsLs(jd)) % 359, 0, 0.5);
+			Assert.InRange(Math.Abs(Sky.Turn(double.Parse(d.Var("var_l_sun"), En) - Sky.SunLongitude(jd) + 180) - 180), 0, 0.05);
+			Assert.InRange(Math.Abs(Sky.Turn(double.Parse(d.Var("var_ls"), En) - Sky.MarsLs(jd) + 180) - 180), 0, 0.5);
 		}
 	}
 }
