@@ -240,10 +240,11 @@ public class b4p
 			cPPC="true";
 			if (b4pdir.StartsWith("file:\\")) {
 				b4pdir = b4pdir.Remove(0, 6);
-				// cPPC becomes "false" only when that prefix was found and the platform is WinCE.
-				// It picks the About text and whether the tray icon is created.
-				if (Environment.OSVersion.Platform == System.PlatformID.WinCE) cPPC="false";
-			} else if (b4pdir.StartsWith("file:")) b4pdir = b4pdir.Remove(0, 5);
+				// cPPC becomes "false" only when that prefix was found and the platform is not WinCE,
+				// that is on a Windows desktop. It picks the About text and whether the tray icon is
+				// created.
+				if (Environment.OSVersion.Platform != System.PlatformID.WinCE) cPPC="false";
+			} else if (b4pdir.StartsWith("file:")) b4pdir = b4pdir.Remove(0, 5); // cPPC stays "true" on Mono.
 			
 			// Order matters: initialize builds every control and the sub table, _globals sets
 			// constants and arrays, and _app_start then uses both.
