@@ -404,8 +404,7 @@ public class b4p
 			timeFormat = "HH:mm:ss".Replace("M", "m").Replace("S", "s").Replace("T", "t");
 			_readinifile();
 			// Zone plus DST as a tick count, for example (9 + 1) h × 3.6E+10 = 3.6E+11. It needs
-			// var_zt and var_dst, so it runs after _readinifile. It is not recomputed when the
-			// settings form closes.
+			// var_zt and var_dst, so it runs after _readinifile. _frmsetting_close recomputes it.
 			var_dt = ((ParseNum(var_zt) + ParseNum(var_dst)) * 3.6E+10).ToString(cul);
 			// Local tick count of 01/06/2000 midnight, shifted by the zone and DST offset in
 			// var_dt, so differences against DateTime.Now.Ticks measure time since that instant in
@@ -814,6 +813,9 @@ public class b4p
 			var_bmars = _txtlatmars.Text;
 			_getmarstimezone();
 			_txtztmars.Text = var_mzt;
+			// The zone offset, and the Mars epoch shifted by it, follow the new zone and DST.
+			var_dm = (ParseNum(var_dm) - ParseNum(var_dt) + (ParseNum(var_zt) + ParseNum(var_dst)) * 3.6E+10).ToString(cul);
+			var_dt = ((ParseNum(var_zt) + ParseNum(var_dst)) * 3.6E+10).ToString(cul);
 			return "";
 		} catch(Exception ex) {
 			ShowError(ex, "_frmsetting_close");
