@@ -1062,6 +1062,8 @@ public class b4p
 	/// </summary>
 	private string _readinifile() {
 		string cp = "";
+		string lmars = "";
+		string bmars = "";
 		try {
 			((String[,])var_site)[1, 0] = ("Beagle 2 Site");
 			((String[,])var_site)[1, 1] = ("269.5");
@@ -1181,12 +1183,20 @@ public class b4p
 				var_zt = (((StreamReader)htStreams[("c1")]).ReadLine() ?? "@eof@");
 				var_dst = (((StreamReader)htStreams[("c1")]).ReadLine() ?? "@eof@");
 				var_gb = (((StreamReader)htStreams[("c1")]).ReadLine() ?? "@eof@");
-				var_lmars = (((StreamReader)htStreams[("c1")]).ReadLine() ?? "@eof@");
-				var_bmars = (((StreamReader)htStreams[("c1")]).ReadLine() ?? "@eof@");
+				lmars = (((StreamReader)htStreams[("c1")]).ReadLine() ?? "@eof@");
+				bmars = (((StreamReader)htStreams[("c1")]).ReadLine() ?? "@eof@");
 				var_mzt = (((StreamReader)htStreams[("c1")]).ReadLine() ?? "@eof@");
-				// The site index is restored before var_at and the Earth fields. Setting it may
-				// raise the selection-changed event, which writes the Mars fields.
+				// The site index is restored before var_at and the Earth fields. Setting it raises the
+				// selection-changed event, which writes the Mars fields from the site row, or zeroes
+				// them for "Manual input"; there the saved Mars coordinates are put back after it.
 				_cmbmars.SelectedIndex = (int)double.Parse((((StreamReader)htStreams[("c1")]).ReadLine()), cul);
+				if (_cmbmars.SelectedIndex == 0) {
+					var_lmars = lmars;
+					var_bmars = bmars;
+					_txtlonmars.Text = var_lmars;
+					_txtlatmars.Text = var_bmars;
+					_getmarstimezone();
+				}
 				var_at = (((StreamReader)htStreams[("c1")]).ReadLine() ?? "@eof@");
 				if (htStreams.Contains("c1")) {
 					((IStream)htStreams[("c1")]).Close();

@@ -141,6 +141,13 @@ public class JobTests
 			Assert.Equal(new[] { "139.7", "35.7", "9", "184.5215" }, new[] { d.Text("_txtlon"), d.Text("_txtlat"), d.Text("_txtzt"), d.Text("_txtlonmars") });
 			Assert.Equal(2, d.Do(() => d.Get<ComboBox>("_cmbmars").SelectedIndex));
 			Assert.Equal(1m, d.Do(() => d.Get<NumericUpDown>("_numdst").Value));
+			d.Settings("_cmbmars", "0", "_txtlonmars", "90", "_txtlatmars", "20");
+			d.Exit();
+			lines = File.ReadAllLines(Driver.Ini);
+		}
+		// Mars coordinates typed in under "Manual input" come back as they were saved.
+		using (var d = new Driver(lines)) {
+			Assert.Equal(new[] { "90", "20", "-6" }, new[] { d.Text("_txtlonmars"), d.Text("_txtlatmars"), d.Text("_txtztmars") });
 		}
 	}
 
