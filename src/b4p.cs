@@ -525,7 +525,7 @@ public class b4p
 			dc = Math.Asin(e30 * Math.Cos(fn + s1 * Math.Atan(s2 * Math.Tan(sh1 * (t.DayOfYear + ParseNum(var_db) - 186))))).ToString(cul);
 			// Numerator of the cosine of the rise/set hour angle, with latitude converted to
 			// radians. 0.833° is the altitude term used for the sun's upper limb and refraction.
-			sphh = (Math.Sin(0.83333400000000002/ParseNum(var_rad)) + Math.Sin(ParseNum(var_gb)/ParseNum(var_rad)) * Math.Sin(ParseNum(dc))).ToString(cul);
+			sphh = (Math.Sin(0.833334/ParseNum(var_rad)) + Math.Sin(ParseNum(var_gb)/ParseNum(var_rad)) * Math.Sin(ParseNum(dc))).ToString(cul);
 			sinh = (Math.Cos(ParseNum(var_gb)/ParseNum(var_rad)) * Math.Cos(ParseNum(dc))).ToString(cul);
 			// Local clock time of transit in hours: 12 plus the offset between the zone meridian
 			// (zt × 15°) and east longitude, at 4 minutes per degree, plus DST. For example, zone
@@ -553,8 +553,8 @@ public class b4p
 				// Rise is transit minus half the day length, so it carries DST through cosw, and a
 				// fixed 0.15 h (9 min) is added as well. The same offset is used for set, so the
 				// two stay symmetric about that point.
-				swh = (ParseNum(cosw) - ParseNum(ww)/2 + 0.14999999999999999).ToString(cul);
-				d1 = (ParseNum(cosw) + ParseNum(ww)/2 + 0.14999999999999999).ToString(cul);
+				swh = (ParseNum(cosw) - ParseNum(ww)/2 + 0.15).ToString(cul);
+				d1 = (ParseNum(cosw) + ParseNum(ww)/2 + 0.15).ToString(cul);
 				_imgbuttrise.Text = (new DateTime((long)(ParseNum(swh) * 3.6E+10)).ToString(timeFormat, cul)).ToString(cul);
 				_imgbutttransit.Text = (new DateTime((long)(ParseNum(cosw) * 3.6E+10)).ToString(timeFormat, cul)).ToString(cul);
 				_imgbuttset.Text = (new DateTime((long)(ParseNum(d1) * 3.6E+10)).ToString(timeFormat, cul)).ToString(cul);
@@ -721,12 +721,12 @@ public class b4p
 			// Julian centuries since J2000. The 0.00074074 day added here is 64 s.
 			cc = ((ParseNum(var_jd) - 2451545 + 0.00074074) / 36525).ToString(cul);
 			// Mean longitude of the sun, in degrees converted to radians.
-			var_l_sun = ((280.46644999999998 + 36000.769830000003 * ParseNum(cc) + 0.00030320000000000001*(ParseNum(cc)*new DDouble(2)))/ParseNum(var_rad)).ToString(cul);
+			var_l_sun = ((280.46644999999998 + 36000.769830000003 * ParseNum(cc) + 0.0003032*(ParseNum(cc)*new DDouble(2)))/ParseNum(var_rad)).ToString(cul);
 			// Mean anomaly of the sun, in radians.
-			ms = ((357.52910000000003 + 35999.050299999997 * ParseNum(cc) - 0.00015589999999999999*(ParseNum(cc)*new DDouble(2)) - 0.00000047999999999999998*(ParseNum(cc)*new DDouble(3)))/ParseNum(var_rad)).ToString(cul);
+			ms = ((357.5291 + 35999.050299999997 * ParseNum(cc) - 0.0001559*(ParseNum(cc)*new DDouble(2)) - 0.00000048*(ParseNum(cc)*new DDouble(3)))/ParseNum(var_rad)).ToString(cul);
 			// Equation of centre: a three-term sine series in the mean anomaly, giving the
 			// correction from mean to true longitude.
-			e0 = (((1.9146000000000001 - 0.0048169999999999999 * ParseNum(cc) - 0.000014*(ParseNum(cc)*new DDouble(2))) * Math.Sin(ParseNum(ms)) + (0.019993 - 0.00010099999999999999*ParseNum(cc)) * Math.Sin(2 * ParseNum(ms)) + 0.00029000000000000002 * Math.Sin(3 * ParseNum(ms)))/ParseNum(var_rad)).ToString(cul);
+			e0 = (((1.9146 - 0.004817 * ParseNum(cc) - 0.000014*(ParseNum(cc)*new DDouble(2))) * Math.Sin(ParseNum(ms)) + (0.019993 - 0.00010099999999999999*ParseNum(cc)) * Math.Sin(2 * ParseNum(ms)) + 0.00029 * Math.Sin(3 * ParseNum(ms)))/ParseNum(var_rad)).ToString(cul);
 			// True longitude is reduced to one turn and stored in degrees, 0..360. _timer1_tick
 			// divides it by 90 to pick the Earth season row 0..3.
 			var_l_sun = (double.Parse(_pai((ParseNum(var_l_sun) + ParseNum(e0)).ToString(cul)), cul) * ParseNum(var_rad)).ToString(cul);
@@ -881,22 +881,22 @@ public class b4p
 			// Days since J2000.0 (JD 2451545).
 			m = (ParseNum(var_jd) - 2451545).ToString(cul);
 			// Mean anomaly in radians.
-			l = (double.Parse(_ang((19.387000000000001 + 0.52402074999999996 * ParseNum(m)).ToString(cul)), cul) / ParseNum(var_rad)).ToString(cul);
+			l = (double.Parse(_ang((19.387 + 0.52402074999999996 * ParseNum(m)).ToString(cul)), cul) / ParseNum(var_rad)).ToString(cul);
 			// Longitude of the fictitious mean sun, in degrees.
-			ds = _ang((270.38630000000001 + 0.5240384*ParseNum(m)).ToString(cul));
-			kj = (0.98562599999999997 / ParseNum(var_rad)).ToString(cul);
+			ds = _ang((270.3863 + 0.5240384*ParseNum(m)).ToString(cul));
+			kj = (0.985626 / ParseNum(var_rad)).ToString(cul);
 			// Seven small periodic perturbation terms with an angular rate of 0.985626°/day scaled
 			// by each divisor. The sum is in degrees.
-			sn = (0.0071 * Math.Cos(ParseNum(kj) * ParseNum(m) / 2.2353 + 49.408999999999999 / ParseNum(var_rad))).ToString(cul);
+			sn = (0.0071 * Math.Cos(ParseNum(kj) * ParseNum(m) / 2.2353 + 49.409 / ParseNum(var_rad))).ToString(cul);
 			sn = (ParseNum(sn) + 0.0057 * Math.Cos(ParseNum(kj) * ParseNum(m) / 2.7543 + 168.173 / ParseNum(var_rad))).ToString(cul);
-			sn = (ParseNum(sn) + 0.0039 * Math.Cos(ParseNum(kj) * ParseNum(m) / 1.1177 + 191.83699999999999 / ParseNum(var_rad))).ToString(cul);
-			sn = (ParseNum(sn) + 0.0037 * Math.Cos(ParseNum(kj) * ParseNum(m) / 15.7866 + 21.736000000000001 / ParseNum(var_rad))).ToString(cul);
-			sn = (ParseNum(sn) + 0.0021 * Math.Cos(ParseNum(kj) * ParseNum(m) / 2.1354 + 15.704000000000001 / ParseNum(var_rad))).ToString(cul);
-			sn = (ParseNum(sn) + 0.002 * Math.Cos(ParseNum(kj) * ParseNum(m) / 2.4693999999999998 + 95.527999999999992 / ParseNum(var_rad))).ToString(cul);
-			sn = (ParseNum(sn) + 0.0018 * Math.Cos(ParseNum(kj) * ParseNum(m) / 32.849299999999999 + 49.094999999999999 / ParseNum(var_rad))).ToString(cul);
+			sn = (ParseNum(sn) + 0.0039 * Math.Cos(ParseNum(kj) * ParseNum(m) / 1.1177 + 191.837 / ParseNum(var_rad))).ToString(cul);
+			sn = (ParseNum(sn) + 0.0037 * Math.Cos(ParseNum(kj) * ParseNum(m) / 15.7866 + 21.736 / ParseNum(var_rad))).ToString(cul);
+			sn = (ParseNum(sn) + 0.0021 * Math.Cos(ParseNum(kj) * ParseNum(m) / 2.1354 + 15.704 / ParseNum(var_rad))).ToString(cul);
+			sn = (ParseNum(sn) + 0.002 * Math.Cos(ParseNum(kj) * ParseNum(m) / 2.4694 + 95.527999999999992 / ParseNum(var_rad))).ToString(cul);
+			sn = (ParseNum(sn) + 0.0018 * Math.Cos(ParseNum(kj) * ParseNum(m) / 32.8493 + 49.095 / ParseNum(var_rad))).ToString(cul);
 			// Equation of centre in degrees: a five-term sine series in the mean anomaly with a
 			// slowly drifting first coefficient, plus the perturbations.
-			b = ((10.691 + 3.0000000000000001E-06*ParseNum(m)) * Math.Sin(ParseNum(l)) + 0.623 * Math.Sin(2 * ParseNum(l)) + 0.050000000000000003 * Math.Sin(3 * ParseNum(l)) + 0.0050000000000000001 * Math.Sin(4 * ParseNum(l)) + 0.00050000000000000001 * Math.Sin(5 * ParseNum(l)) + ParseNum(sn)).ToString(cul);
+			b = ((10.691 + 3E-06*ParseNum(m)) * Math.Sin(ParseNum(l)) + 0.623 * Math.Sin(2 * ParseNum(l)) + 0.05 * Math.Sin(3 * ParseNum(l)) + 0.005 * Math.Sin(4 * ParseNum(l)) + 0.0005 * Math.Sin(5 * ParseNum(l)) + ParseNum(sn)).ToString(cul);
 			// Ls in 0..360, so Floor(var_ls / 90) is 0..3. It never reaches row 4 of var_ss.
 			var_ls = _ang((ParseNum(ds) + ParseNum(b)).ToString(cul));
 			return "";
@@ -1364,15 +1364,15 @@ public class b4p
 			cc = ((ParseNum(var_jd) - 2451545 + 0.00074074) / 36525).ToString(cul);
 			// Mean lunar longitude in degrees. The following lines add the largest periodic terms
 			// of a short cosine series.
-			ml = (218.31660000000002 + 481267.88110000002 * ParseNum(cc) - 0.0015*ParseNum(cc)*ParseNum(cc)).ToString(cul);
+			ml = (218.31660000000002 + 481267.8811 * ParseNum(cc) - 0.0015*ParseNum(cc)*ParseNum(cc)).ToString(cul);
 			ml = (ParseNum(ml) + 6.2888 * Math.Cos((477198.86799999996 * ParseNum(cc) + 44.963)/ParseNum(var_rad))).ToString(cul);
 			ml = (ParseNum(ml) + 1.2739999999999999 * Math.Cos((413335.35000000003 * ParseNum(cc) + 10.74)/ParseNum(var_rad))).ToString(cul);
-			ml = (ParseNum(ml) + 0.65829999999999999 * Math.Cos((890534.22000000009 * ParseNum(cc) + 145.69999999999999)/ParseNum(var_rad))).ToString(cul);
-			ml = (ParseNum(ml) + 0.21360000000000001 * Math.Cos((954397.74000000011 * ParseNum(cc) + 179.93000000000001)/ParseNum(var_rad))).ToString(cul);
-			ml = (ParseNum(ml) + 0.18509999999999999 * Math.Cos((35999.050000000003 * ParseNum(cc) + 87.530000000000001)/ParseNum(var_rad))).ToString(cul);
+			ml = (ParseNum(ml) + 0.6583 * Math.Cos((890534.22000000009 * ParseNum(cc) + 145.7)/ParseNum(var_rad))).ToString(cul);
+			ml = (ParseNum(ml) + 0.2136 * Math.Cos((954397.74000000011 * ParseNum(cc) + 179.93)/ParseNum(var_rad))).ToString(cul);
+			ml = (ParseNum(ml) + 0.1851 * Math.Cos((35999.05 * ParseNum(cc) + 87.53)/ParseNum(var_rad))).ToString(cul);
 			ml = (ParseNum(ml) + 0.1144 * Math.Cos((966404 * ParseNum(cc) + 276.5)/ParseNum(var_rad))).ToString(cul);
-			ml = (ParseNum(ml) + 0.058799999999999998 * Math.Cos((63863.5 * ParseNum(cc) + 124.2)/ParseNum(var_rad))).ToString(cul);
-			ml = (ParseNum(ml) + 0.057099999999999998 * Math.Cos((377336.30000000005 * ParseNum(cc) + 13.199999999999999)/ParseNum(var_rad))).ToString(cul);
+			ml = (ParseNum(ml) + 0.0588 * Math.Cos((63863.5 * ParseNum(cc) + 124.2)/ParseNum(var_rad))).ToString(cul);
+			ml = (ParseNum(ml) + 0.0571 * Math.Cos((377336.30000000005 * ParseNum(cc) + 13.2)/ParseNum(var_rad))).ToString(cul);
 			// Moon longitude reduced to radians in 0..2π.
 			ml = _pai((ParseNum(ml) / ParseNum(var_rad)).ToString(cul));
 			// Moon-minus-sun elongation in 0..2π gives the phase angle. This needs var_l_sun from
