@@ -502,63 +502,57 @@ public class b4p
 	/// negative hour value makes the DateTime constructor throw, which then ends in ShowError.
 	/// </summary>
 	private string _daylength(string var_db) {
-		string cosw = "";
-		string sinh = "";
-		string ww = "";
-		string swh = "";
-		string dc = "";
-		string wph = "";
-		string sphh = "";
-		string d1 = "";
+		string transit = "";
+		string denominator = "";
+		string daylight = "";
+		string sunrise = "";
+		string declination = "";
+		string ratio = "";
+		string numerator = "";
+		string sunset = "";
 		
 		try {
 			// Approximate solar declination from the day of year. 0.39795 is sin 23.45°, and 186
-			// shifts the day count to the reference point of the phase term.
-			double e30 = 0.39795;
-			double fn = 0.2163108;
-			double s1 = 2;
-			double s2 = 0.9671396;
-			double sh1 = 0.0086;
-			DateTime t = DateTime.Now; t = new DateTime((long)(t.Ticks));
-			// t.DayOfYear plus the offset is the target day, so yesterday on 1 January gives day
-			// 0, and the formula accepts it because it is continuous.
-			dc = Math.Asin(e30 * Math.Cos(fn + s1 * Math.Atan(s2 * Math.Tan(sh1 * (t.DayOfYear + ParseNum(var_db) - 186))))).ToString(cul);
+			// shifts the day count to the reference point of the phase term. The day of year plus
+			// the offset is the target day, so yesterday on 1 January gives day 0, and the formula
+			// accepts it because it is continuous.
+			declination = Math.Asin(0.39795 * Math.Cos(0.2163108 + 2 * Math.Atan(0.9671396 * Math.Tan(0.0086 * (DateTime.Now.DayOfYear + ParseNum(var_db) - 186))))).ToString(cul);
 			// Numerator of the cosine of the rise/set hour angle, with latitude converted to
 			// radians. 0.833° is the altitude term used for the sun's upper limb and refraction.
-			sphh = (Math.Sin(0.833334/ParseNum(var_rad)) + Math.Sin(ParseNum(var_gb)/ParseNum(var_rad)) * Math.Sin(ParseNum(dc))).ToString(cul);
-			sinh = (Math.Cos(ParseNum(var_gb)/ParseNum(var_rad)) * Math.Cos(ParseNum(dc))).ToString(cul);
+			numerator = (Math.Sin(0.833334/ParseNum(var_rad)) + Math.Sin(ParseNum(var_gb)/ParseNum(var_rad)) * Math.Sin(ParseNum(declination))).ToString(cul);
+			denominator = (Math.Cos(ParseNum(var_gb)/ParseNum(var_rad)) * Math.Cos(ParseNum(declination))).ToString(cul);
 			// Local clock time of transit in hours: 12 plus the offset between the zone meridian
 			// (zt × 15°) and east longitude, at 4 minutes per degree, plus DST. For example, zone
 			// +9 at 135°E with no DST gives 12.0. At 139.7°E it gives 11.69, which is about 11:41.
-			cosw = ((ParseNum(var_zt) * 15 - ParseNum(var_gl)) / 360 * 24 + 12 + ParseNum(var_dst)).ToString(cul);
-			wph = (ParseNum(sphh) / ParseNum(sinh)).ToString(cul);
+			transit = ((ParseNum(var_zt) * 15 - ParseNum(var_gl)) / 360 * 24 + 12 + ParseNum(var_dst)).ToString(cul);
+			ratio = (ParseNum(numerator) / ParseNum(denominator)).ToString(cul);
 			// A ratio beyond ±1 has no hour-angle solution, so the sun stays up or down all day.
 			// Only the transit time is shown then, and the sign decides 24 h versus 0 h of
 			// daylight.
-			if (Math.Abs(ParseNum(wph)) > 1) {
+			if (Math.Abs(ParseNum(ratio)) > 1) {
 				_imgbuttrise.Text = "no rise";
-				_imgbutttransit.Text = (new DateTime((long)(ParseNum(cosw) * 3.6E+10)).ToString(timeFormat, cul)).ToString(cul);
+				_imgbutttransit.Text = (new DateTime((long)(ParseNum(transit) * 3.6E+10)).ToString(timeFormat, cul)).ToString(cul);
 				_imgbuttset.Text = "no set";
-				if (ParseNum(wph) > 0) {
+				if (ParseNum(ratio) > 0) {
 					_imgbuttday.Text = "24 Hours Daylight";
 				}
-				if (ParseNum(wph) < 0) {
+				if (ParseNum(ratio) < 0) {
 					_imgbuttday.Text = "0 Hours Daylight";
 				}
 			} else {
 				// Day length in hours. 7.6394372684109836 is 24/π, which turns the arccos (in
 				// radians) into hours for both half-arcs. For example, a ratio of 0 gives 24 - 12
 				// = 12 h.
-				ww = (24 - 7.6394372684109836 * Math.Acos(ParseNum(wph))).ToString(cul);
-				// Rise is transit minus half the day length, so it carries DST through cosw, and a
-				// fixed 0.15 h (9 min) is added as well. The same offset is used for set, so the
+				daylight = (24 - 7.6394372684109836 * Math.Acos(ParseNum(ratio))).ToString(cul);
+				// Rise is transit minus half the day length, so it carries DST through transit, and
+				// a fixed 0.15 h (9 min) is added as well. The same offset is used for set, so the
 				// two stay symmetric about that point.
-				swh = (ParseNum(cosw) - ParseNum(ww)/2 + 0.15).ToString(cul);
-				d1 = (ParseNum(cosw) + ParseNum(ww)/2 + 0.15).ToString(cul);
-				_imgbuttrise.Text = (new DateTime((long)(ParseNum(swh) * 3.6E+10)).ToString(timeFormat, cul)).ToString(cul);
-				_imgbutttransit.Text = (new DateTime((long)(ParseNum(cosw) * 3.6E+10)).ToString(timeFormat, cul)).ToString(cul);
-				_imgbuttset.Text = (new DateTime((long)(ParseNum(d1) * 3.6E+10)).ToString(timeFormat, cul)).ToString(cul);
-				_imgbuttday.Text = "Daylight Hours: " + (new DateTime((long)(ParseNum(ww) * 3.6E+10)).ToString(timeFormat, cul)).ToString(cul);
+				sunrise = (ParseNum(transit) - ParseNum(daylight)/2 + 0.15).ToString(cul);
+				sunset = (ParseNum(transit) + ParseNum(daylight)/2 + 0.15).ToString(cul);
+				_imgbuttrise.Text = (new DateTime((long)(ParseNum(sunrise) * 3.6E+10)).ToString(timeFormat, cul)).ToString(cul);
+				_imgbutttransit.Text = (new DateTime((long)(ParseNum(transit) * 3.6E+10)).ToString(timeFormat, cul)).ToString(cul);
+				_imgbuttset.Text = (new DateTime((long)(ParseNum(sunset) * 3.6E+10)).ToString(timeFormat, cul)).ToString(cul);
+				_imgbuttday.Text = "Daylight Hours: " + (new DateTime((long)(ParseNum(daylight) * 3.6E+10)).ToString(timeFormat, cul)).ToString(cul);
 			}
 			// The displayed date moves by var_db whole days of 8.64E+11 ticks.
 			_imgbuttdate.Text = (new DateTime((long)((DateTime.Now).Ticks + ParseNum(var_db) * 864000000000L)).ToString(dateFormat, cul)).ToString(cul);
