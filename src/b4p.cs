@@ -708,19 +708,19 @@ public class b4p
 			
 	private string _sunlongitude() {
 		string ms = "";
-		string cc = "";
+		string centuries = "";
 		string e0 = "";
 		
 		try {
 			// Julian centuries since J2000. The 0.00074074 day added here is 64 s.
-			cc = ((ParseNum(var_jd) - 2451545 + 0.00074074) / 36525).ToString(cul);
+			centuries = ((ParseNum(var_jd) - 2451545 + 0.00074074) / 36525).ToString(cul);
 			// Mean longitude of the sun, in degrees converted to radians.
-			var_l_sun = ((280.46644999999998 + 36000.769830000003 * ParseNum(cc) + 0.0003032*(ParseNum(cc)*new DDouble(2)))/ParseNum(var_rad)).ToString(cul);
+			var_l_sun = ((280.46644999999998 + 36000.769830000003 * ParseNum(centuries) + 0.0003032*(ParseNum(centuries)*new DDouble(2)))/ParseNum(var_rad)).ToString(cul);
 			// Mean anomaly of the sun, in radians.
-			ms = ((357.5291 + 35999.050299999997 * ParseNum(cc) - 0.0001559*(ParseNum(cc)*new DDouble(2)) - 0.00000048*(ParseNum(cc)*new DDouble(3)))/ParseNum(var_rad)).ToString(cul);
+			ms = ((357.5291 + 35999.050299999997 * ParseNum(centuries) - 0.0001559*(ParseNum(centuries)*new DDouble(2)) - 0.00000048*(ParseNum(centuries)*new DDouble(3)))/ParseNum(var_rad)).ToString(cul);
 			// Equation of centre: a three-term sine series in the mean anomaly, giving the
 			// correction from mean to true longitude.
-			e0 = (((1.9146 - 0.004817 * ParseNum(cc) - 0.000014*(ParseNum(cc)*new DDouble(2))) * Math.Sin(ParseNum(ms)) + (0.019993 - 0.00010099999999999999*ParseNum(cc)) * Math.Sin(2 * ParseNum(ms)) + 0.00029 * Math.Sin(3 * ParseNum(ms)))/ParseNum(var_rad)).ToString(cul);
+			e0 = (((1.9146 - 0.004817 * ParseNum(centuries) - 0.000014*(ParseNum(centuries)*new DDouble(2))) * Math.Sin(ParseNum(ms)) + (0.019993 - 0.00010099999999999999*ParseNum(centuries)) * Math.Sin(2 * ParseNum(ms)) + 0.00029 * Math.Sin(3 * ParseNum(ms)))/ParseNum(var_rad)).ToString(cul);
 			// True longitude is reduced to one turn and stored in degrees, 0..360. _timer1_tick
 			// divides it by 90 to pick the Earth season row 0..3.
 			var_l_sun = (double.Parse(_pai((ParseNum(var_l_sun) + ParseNum(e0)).ToString(cul)), cul) * ParseNum(var_rad)).ToString(cul);
@@ -865,34 +865,34 @@ public class b4p
 	/// only to choose the Mars season row (var_ls / 90).
 	/// </summary>
 	private string _seasonallongitude() {
-		string sn = "";
-		string ds = "";
-		string b = "";
-		string l = "";
-		string kj = "";
-		string m = "";
+		string perturbation = "";
+		string meansun = "";
+		string centre = "";
+		string anomaly = "";
+		string rate = "";
+		string days = "";
 		try {
 			// Days since J2000.0 (JD 2451545).
-			m = (ParseNum(var_jd) - 2451545).ToString(cul);
+			days = (ParseNum(var_jd) - 2451545).ToString(cul);
 			// Mean anomaly in radians.
-			l = (double.Parse(_ang((19.387 + 0.52402074999999996 * ParseNum(m)).ToString(cul)), cul) / ParseNum(var_rad)).ToString(cul);
+			anomaly = (double.Parse(_ang((19.387 + 0.52402074999999996 * ParseNum(days)).ToString(cul)), cul) / ParseNum(var_rad)).ToString(cul);
 			// Longitude of the fictitious mean sun, in degrees.
-			ds = _ang((270.3863 + 0.5240384*ParseNum(m)).ToString(cul));
-			kj = (0.985626 / ParseNum(var_rad)).ToString(cul);
+			meansun = _ang((270.3863 + 0.5240384*ParseNum(days)).ToString(cul));
+			rate = (0.985626 / ParseNum(var_rad)).ToString(cul);
 			// Seven small periodic perturbation terms with an angular rate of 0.985626°/day scaled
 			// by each divisor. The sum is in degrees.
-			sn = (0.0071 * Math.Cos(ParseNum(kj) * ParseNum(m) / 2.2353 + 49.409 / ParseNum(var_rad))).ToString(cul);
-			sn = (ParseNum(sn) + 0.0057 * Math.Cos(ParseNum(kj) * ParseNum(m) / 2.7543 + 168.173 / ParseNum(var_rad))).ToString(cul);
-			sn = (ParseNum(sn) + 0.0039 * Math.Cos(ParseNum(kj) * ParseNum(m) / 1.1177 + 191.837 / ParseNum(var_rad))).ToString(cul);
-			sn = (ParseNum(sn) + 0.0037 * Math.Cos(ParseNum(kj) * ParseNum(m) / 15.7866 + 21.736 / ParseNum(var_rad))).ToString(cul);
-			sn = (ParseNum(sn) + 0.0021 * Math.Cos(ParseNum(kj) * ParseNum(m) / 2.1354 + 15.704 / ParseNum(var_rad))).ToString(cul);
-			sn = (ParseNum(sn) + 0.002 * Math.Cos(ParseNum(kj) * ParseNum(m) / 2.4694 + 95.527999999999992 / ParseNum(var_rad))).ToString(cul);
-			sn = (ParseNum(sn) + 0.0018 * Math.Cos(ParseNum(kj) * ParseNum(m) / 32.8493 + 49.095 / ParseNum(var_rad))).ToString(cul);
+			perturbation = (0.0071 * Math.Cos(ParseNum(rate) * ParseNum(days) / 2.2353 + 49.409 / ParseNum(var_rad))).ToString(cul);
+			perturbation = (ParseNum(perturbation) + 0.0057 * Math.Cos(ParseNum(rate) * ParseNum(days) / 2.7543 + 168.173 / ParseNum(var_rad))).ToString(cul);
+			perturbation = (ParseNum(perturbation) + 0.0039 * Math.Cos(ParseNum(rate) * ParseNum(days) / 1.1177 + 191.837 / ParseNum(var_rad))).ToString(cul);
+			perturbation = (ParseNum(perturbation) + 0.0037 * Math.Cos(ParseNum(rate) * ParseNum(days) / 15.7866 + 21.736 / ParseNum(var_rad))).ToString(cul);
+			perturbation = (ParseNum(perturbation) + 0.0021 * Math.Cos(ParseNum(rate) * ParseNum(days) / 2.1354 + 15.704 / ParseNum(var_rad))).ToString(cul);
+			perturbation = (ParseNum(perturbation) + 0.002 * Math.Cos(ParseNum(rate) * ParseNum(days) / 2.4694 + 95.527999999999992 / ParseNum(var_rad))).ToString(cul);
+			perturbation = (ParseNum(perturbation) + 0.0018 * Math.Cos(ParseNum(rate) * ParseNum(days) / 32.8493 + 49.095 / ParseNum(var_rad))).ToString(cul);
 			// Equation of centre in degrees: a five-term sine series in the mean anomaly with a
 			// slowly drifting first coefficient, plus the perturbations.
-			b = ((10.691 + 3E-06*ParseNum(m)) * Math.Sin(ParseNum(l)) + 0.623 * Math.Sin(2 * ParseNum(l)) + 0.05 * Math.Sin(3 * ParseNum(l)) + 0.005 * Math.Sin(4 * ParseNum(l)) + 0.0005 * Math.Sin(5 * ParseNum(l)) + ParseNum(sn)).ToString(cul);
+			centre = ((10.691 + 3E-06*ParseNum(days)) * Math.Sin(ParseNum(anomaly)) + 0.623 * Math.Sin(2 * ParseNum(anomaly)) + 0.05 * Math.Sin(3 * ParseNum(anomaly)) + 0.005 * Math.Sin(4 * ParseNum(anomaly)) + 0.0005 * Math.Sin(5 * ParseNum(anomaly)) + ParseNum(perturbation)).ToString(cul);
 			// Ls in 0..360, so Floor(var_ls / 90) is 0..3. It never reaches row 4 of var_ss.
-			var_ls = _ang((ParseNum(ds) + ParseNum(b)).ToString(cul));
+			var_ls = _ang((ParseNum(meansun) + ParseNum(centre)).ToString(cul));
 			return "";
 		} catch(Exception ex) {
 			ShowError(ex, "_seasonallongitude");
@@ -1024,20 +1024,20 @@ public class b4p
 	/// var_target is a form name that is looked up in htControls as "_" plus its lower-case form.
 	/// </summary>
 	private string _drawpointer(string var_x, string var_y, string var_angle, string var_len, string var_pstart, string var_wstart, string var_wsize, string var_radius, string var_color, string var_line, string var_target) {
-		string sinwa = "";
-		string cosww = "";
+		string sinangle = "";
+		string cosangle = "";
 		
 		try {
-			sinwa = Math.Sin(ParseNum(var_angle) / ParseNum(var_rad)).ToString(cul);
-			cosww = Math.Cos(ParseNum(var_angle) / ParseNum(var_rad)).ToString(cul);
-			((String[])var_ax)[0] = (ParseNum(var_x) + ParseNum(var_len)*ParseNum(sinwa)).ToString(cul);
-			((String[])var_ay)[0] = (ParseNum(var_y) - ParseNum(var_len)*ParseNum(cosww)).ToString(cul);
-			((String[])var_ax)[1] = (ParseNum(var_x) + ParseNum(var_wstart)*ParseNum(sinwa) + ParseNum(var_wsize)*ParseNum(cosww)).ToString(cul);
-			((String[])var_ay)[1] = (ParseNum(var_y) - ParseNum(var_wstart)*ParseNum(cosww) + ParseNum(var_wsize)*ParseNum(sinwa)).ToString(cul);
-			((String[])var_ax)[2] = (ParseNum(var_x) + ParseNum(var_pstart)*ParseNum(sinwa)).ToString(cul);
-			((String[])var_ay)[2] = (ParseNum(var_y) - ParseNum(var_pstart)*ParseNum(cosww)).ToString(cul);
-			((String[])var_ax)[3] = (ParseNum(var_x) + ParseNum(var_wstart)*ParseNum(sinwa) - ParseNum(var_wsize)*ParseNum(cosww)).ToString(cul);
-			((String[])var_ay)[3] = (ParseNum(var_y) - ParseNum(var_wstart)*ParseNum(cosww) - ParseNum(var_wsize)*ParseNum(sinwa)).ToString(cul);
+			sinangle = Math.Sin(ParseNum(var_angle) / ParseNum(var_rad)).ToString(cul);
+			cosangle = Math.Cos(ParseNum(var_angle) / ParseNum(var_rad)).ToString(cul);
+			((String[])var_ax)[0] = (ParseNum(var_x) + ParseNum(var_len)*ParseNum(sinangle)).ToString(cul);
+			((String[])var_ay)[0] = (ParseNum(var_y) - ParseNum(var_len)*ParseNum(cosangle)).ToString(cul);
+			((String[])var_ax)[1] = (ParseNum(var_x) + ParseNum(var_wstart)*ParseNum(sinangle) + ParseNum(var_wsize)*ParseNum(cosangle)).ToString(cul);
+			((String[])var_ay)[1] = (ParseNum(var_y) - ParseNum(var_wstart)*ParseNum(cosangle) + ParseNum(var_wsize)*ParseNum(sinangle)).ToString(cul);
+			((String[])var_ax)[2] = (ParseNum(var_x) + ParseNum(var_pstart)*ParseNum(sinangle)).ToString(cul);
+			((String[])var_ay)[2] = (ParseNum(var_y) - ParseNum(var_pstart)*ParseNum(cosangle)).ToString(cul);
+			((String[])var_ax)[3] = (ParseNum(var_x) + ParseNum(var_wstart)*ParseNum(sinangle) - ParseNum(var_wsize)*ParseNum(cosangle)).ToString(cul);
+			((String[])var_ay)[3] = (ParseNum(var_y) - ParseNum(var_wstart)*ParseNum(cosangle) - ParseNum(var_wsize)*ParseNum(sinangle)).ToString(cul);
 			if (var_line.ToLower(cul) == "true") {
 				((CEnhancedForm)htControls[("_" + var_target.ToLower(cul))]).line(((CEnhancedForm)htControls[("_" + var_target.ToLower(cul))]).graphics, (int)ParseNum(var_x), (int)ParseNum(var_y), (int)ParseNum(((String[])var_ax)[0]), (int)ParseNum(((String[])var_ay)[0]), Color.FromArgb((int)ParseNum(var_color)), false, false);
 			}
@@ -1321,8 +1321,8 @@ public class b4p
 	}
 			
 	private string _sidereal() {
-		string z2 = "";
-		string j2 = "";
+		string centuries = "";
+		string jd0 = "";
 		
 		try {
 			// Universal time expressed in degrees (hours × 15). It can fall below 0 or above 360
@@ -1332,12 +1332,12 @@ public class b4p
 			// JD of 0h UT of the local date, from which var_ut is measured. Julian days begin at
 			// noon, so midnight values end in .5. For example, 2451545.3 → floor(2451544.8) + 0.5
 			// = 2451544.5.
-			j2 = (Math.Floor((ParseNum(var_jd) + (ParseNum(var_zt) + ParseNum(var_dst)) / 24 - 0.5)) + 0.5).ToString(cul);
+			jd0 = (Math.Floor((ParseNum(var_jd) + (ParseNum(var_zt) + ParseNum(var_dst)) / 24 - 0.5)) + 0.5).ToString(cul);
 			// Julian centuries from the J2000.0 epoch (JD 2451545).
-			z2 = ((ParseNum(j2) - 2451545) / 36525).ToString(cul);
+			centuries = ((ParseNum(jd0) - 2451545) / 36525).ToString(cul);
 			// Sidereal angle at 0h UT in degrees, as a cubic in centuries. It is left unreduced
 			// here.
-			var_sl = ((100.46061837 + 36000.770053608*ParseNum(z2) + 0.000387933*(ParseNum(z2)*ParseNum(z2)) - (ParseNum(z2)*ParseNum(z2)*ParseNum(z2))/38710000)).ToString(cul);
+			var_sl = ((100.46061837 + 36000.770053608*ParseNum(centuries) + 0.000387933*(ParseNum(centuries)*ParseNum(centuries)) - (ParseNum(centuries)*ParseNum(centuries)*ParseNum(centuries))/38710000)).ToString(cul);
 			// Adds elapsed UT scaled by the sidereal rate of 1.00273790935, plus east longitude,
 			// then folds the result into 0..360.
 			var_sl = _ang((ParseNum(var_sl) + ParseNum(var_ut) * 1.00273790935 + ParseNum(var_gl)).ToString(cul));
@@ -1350,23 +1350,23 @@ public class b4p
 	}
 			
 	private string _moonlongitude() {
-		string cc = "";
+		string centuries = "";
 		string ml = "";
 		
 		try {
 			// Same century count as _sunlongitude, so the sun and moon share one instant.
-			cc = ((ParseNum(var_jd) - 2451545 + 0.00074074) / 36525).ToString(cul);
+			centuries = ((ParseNum(var_jd) - 2451545 + 0.00074074) / 36525).ToString(cul);
 			// Mean lunar longitude in degrees. The following lines add the largest periodic terms
 			// of a short cosine series.
-			ml = (218.31660000000002 + 481267.8811 * ParseNum(cc) - 0.0015*ParseNum(cc)*ParseNum(cc)).ToString(cul);
-			ml = (ParseNum(ml) + 6.2888 * Math.Cos((477198.86799999996 * ParseNum(cc) + 44.963)/ParseNum(var_rad))).ToString(cul);
-			ml = (ParseNum(ml) + 1.2739999999999999 * Math.Cos((413335.35000000003 * ParseNum(cc) + 10.74)/ParseNum(var_rad))).ToString(cul);
-			ml = (ParseNum(ml) + 0.6583 * Math.Cos((890534.22000000009 * ParseNum(cc) + 145.7)/ParseNum(var_rad))).ToString(cul);
-			ml = (ParseNum(ml) + 0.2136 * Math.Cos((954397.74000000011 * ParseNum(cc) + 179.93)/ParseNum(var_rad))).ToString(cul);
-			ml = (ParseNum(ml) + 0.1851 * Math.Cos((35999.05 * ParseNum(cc) + 87.53)/ParseNum(var_rad))).ToString(cul);
-			ml = (ParseNum(ml) + 0.1144 * Math.Cos((966404 * ParseNum(cc) + 276.5)/ParseNum(var_rad))).ToString(cul);
-			ml = (ParseNum(ml) + 0.0588 * Math.Cos((63863.5 * ParseNum(cc) + 124.2)/ParseNum(var_rad))).ToString(cul);
-			ml = (ParseNum(ml) + 0.0571 * Math.Cos((377336.30000000005 * ParseNum(cc) + 13.2)/ParseNum(var_rad))).ToString(cul);
+			ml = (218.31660000000002 + 481267.8811 * ParseNum(centuries) - 0.0015*ParseNum(centuries)*ParseNum(centuries)).ToString(cul);
+			ml = (ParseNum(ml) + 6.2888 * Math.Cos((477198.86799999996 * ParseNum(centuries) + 44.963)/ParseNum(var_rad))).ToString(cul);
+			ml = (ParseNum(ml) + 1.2739999999999999 * Math.Cos((413335.35000000003 * ParseNum(centuries) + 10.74)/ParseNum(var_rad))).ToString(cul);
+			ml = (ParseNum(ml) + 0.6583 * Math.Cos((890534.22000000009 * ParseNum(centuries) + 145.7)/ParseNum(var_rad))).ToString(cul);
+			ml = (ParseNum(ml) + 0.2136 * Math.Cos((954397.74000000011 * ParseNum(centuries) + 179.93)/ParseNum(var_rad))).ToString(cul);
+			ml = (ParseNum(ml) + 0.1851 * Math.Cos((35999.05 * ParseNum(centuries) + 87.53)/ParseNum(var_rad))).ToString(cul);
+			ml = (ParseNum(ml) + 0.1144 * Math.Cos((966404 * ParseNum(centuries) + 276.5)/ParseNum(var_rad))).ToString(cul);
+			ml = (ParseNum(ml) + 0.0588 * Math.Cos((63863.5 * ParseNum(centuries) + 124.2)/ParseNum(var_rad))).ToString(cul);
+			ml = (ParseNum(ml) + 0.0571 * Math.Cos((377336.30000000005 * ParseNum(centuries) + 13.2)/ParseNum(var_rad))).ToString(cul);
 			// Moon longitude reduced to radians in 0..2π.
 			ml = _pai((ParseNum(ml) / ParseNum(var_rad)).ToString(cul));
 			// Moon-minus-sun elongation in 0..2π gives the phase angle. This needs var_l_sun from
