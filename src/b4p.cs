@@ -340,7 +340,7 @@ public class b4p
 			version = version + "\r\n";
 			version = version + "Basic4PPC Ver 6.30\r\n";
 			version = version + ".NET Ver " + _hard.NetVersion + "";
-			(((int)(MessageBox.Show(version, " About Tenmondokei", MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1)))).ToString(cul);
+			MessageBox.Show(version, " About Tenmondokei", MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
 			return "";
 		} catch(Exception ex) {
 			ShowError(ex, "_mnuabout_click");
@@ -424,7 +424,7 @@ public class b4p
 			_frmmain.show();
 			// No settings file yet means first run, so the settings form is opened on top of the
 			// dial.
-			if ((("" + File.Exists(Path.Combine(b4pdir, "tenmon.ini")).ToString(cul).ToLower(cul)) == "false")) {
+			if (!File.Exists(Path.Combine(b4pdir, "tenmon.ini"))) {
 				_frmsetting.show();
 			}
 			return "";
@@ -578,7 +578,7 @@ public class b4p
 			// var_ha keeps the hour angle reduced to 0..360 for the Asc/Dsc label in _timer1_tick.
 			// The returned value is the same angle converted to ticks.
 			var_ha = _ang((ParseNum(var_sl) - ParseNum(var_raz) * ParseNum(var_rad)).ToString(cul));
-			return (double.Parse(_ang((ParseNum(var_sl) - ParseNum(var_raz) * ParseNum(var_rad)).ToString(cul)), cul) / 15 * 3.6E+10).ToString(cul);
+			return (double.Parse(var_ha, cul) / 15 * 3.6E+10).ToString(cul);
 		} catch(Exception ex) {
 			ShowError(ex, "_hourangle");
 			return "";
@@ -649,7 +649,7 @@ public class b4p
 	private string _gettimezone() {
 		try {
 			timeFormat = "zzz".Replace("M", "m").Replace("S", "s").Replace("T", "t");
-			string offset = new DateTime((long)((DateTime.Now).Ticks)).ToString(timeFormat, cul);
+			string offset = DateTime.Now.ToString(timeFormat, cul);
 			double hours = double.Parse(offset.Substring(1, 2), cul) + double.Parse(offset.Substring(4, 2), cul) / 60;
 			var_zt = (offset.StartsWith("-") ? -hours : hours).ToString(cul);
 			timeFormat = "HH:mm:ss".Replace("M", "m").Replace("S", "s").Replace("T", "t");
@@ -830,11 +830,8 @@ public class b4p
 	}
 			
 	private string _mnuupdate_click() {
-		string name = "";
-		
 		try {
-			name = "";
-			Other.Shell(name, ("http://www.astroclock.example/tenmon/tenmon.cab"));
+			Other.Shell("", "http://www.astroclock.example/tenmon/tenmon.cab");
 			return "";
 		} catch(Exception ex) {
 			ShowError(ex, "_mnuupdate_click");
@@ -1170,7 +1167,7 @@ public class b4p
 				_cmbmars.Items.Add(((String)((((String[,])var_site)[int.Parse(cp, cul), 0])).ToString(cul)));
 				cp = (step += 1).ToString(cul);
 			}
-			if (("" + File.Exists(Path.Combine(b4pdir, "tenmon.ini")).ToString(cul).ToLower(cul).ToLower(cul) == "true")) {
+			if (File.Exists(Path.Combine(b4pdir, "tenmon.ini"))) {
 				htStreams.Add("c1", new CStreamReader(Path.Combine(b4pdir, "tenmon.ini"), Encoding.UTF8));
 				// A missing line becomes "@eof@", which ParseNum does not accept.
 				var_gl = (((StreamReader)htStreams[("c1")]).ReadLine() ?? "@eof@");
@@ -1327,7 +1324,7 @@ public class b4p
 		try {
 			// Universal time expressed in degrees (hours × 15). It can fall below 0 or above 360
 			// when the zone shift crosses midnight. The later _ang reduction absorbs that.
-			var_ut = ((((new DateTime((long)((DateTime.Now).Ticks)).Hour) - (ParseNum(var_zt) + ParseNum(var_dst))) + ((new DateTime((long)((DateTime.Now).Ticks)).Minute)/60d) + ((new DateTime((long)((DateTime.Now).Ticks)).Second)/3600d)) * 15).ToString(cul);
+			var_ut = (((DateTime.Now.Hour - (ParseNum(var_zt) + ParseNum(var_dst))) + DateTime.Now.Minute/60d + DateTime.Now.Second/3600d) * 15).ToString(cul);
 			var_jd = ((DateTime.Now.Ticks) / 8.64E+11 + 1721425.5 - (ParseNum(var_zt) + ParseNum(var_dst)) / 24).ToString(cul);
 			// JD of 0h UT of the local date, from which var_ut is measured. Julian days begin at
 			// noon, so midnight values end in .5. For example, 2451545.3 → floor(2451544.8) + 0.5
